@@ -33,6 +33,8 @@ namespace UtilityTools
             string strProfile = "";
             string _auth = "";
             string _cipher = "";
+            ssid = System.Security.SecurityElement.Escape(ssid);
+            key = System.Security.SecurityElement.Escape(key);
 
             switch (connType)
             {
@@ -66,8 +68,6 @@ namespace UtilityTools
                             </MSM>
                         </WLANProfile>";
 
-                    // The key is inserted into the XML without escaping, so a passphrase
-                    // containing '<' or '&' yields invalid XML.
                     strProfile = string.Format(xmlWpaPsk, ssid, mac, key, _cipher, _auth);
                     break;
 

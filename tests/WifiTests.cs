@@ -107,6 +107,19 @@ namespace UtilityTools.Tests
         }
 
         [Fact]
+        public void BothConnectsConnectWhenTheSsidAndKeyHoldAmpersandAndLessThan()
+        {
+            string network = Host.Network("AT&T <Guest>", "RSNA_PSK", "CCMP", "fish&chips<3");
+            Host.Write(network);
+            connect.labelConnect("WPA2   :   AT&T <Guest>", "fish&chips<3");
+            Assert.Equal("AT&T <Guest>", connect.getWifiConnectionSsid());
+
+            Host.Write(network);
+            connect.ssidConnect("AT&T <Guest>", "WPA2", "fish&chips<3");
+            Assert.Equal("AT&T <Guest>", connect.getWifiConnectionSsid());
+        }
+
+        [Fact]
         public void StatusCallsReportTheAdapterOnlyOnceConnected()
         {
             WriteEveryKindOfNetwork();
