@@ -13,6 +13,13 @@ namespace UtilityTools.Tests
     /// <summary>Writes the stand-ins' host file for one test and points STANDIN_HOST at it.</summary>
     internal static class Host
     {
+        // The stand-ins of netsh.exe and cmd.exe are started from PATH, as on Windows.
+        static Host()
+        {
+            string stubs = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "..", "stubs"));
+            Environment.SetEnvironmentVariable("PATH", stubs + Path.PathSeparator + Environment.GetEnvironmentVariable("PATH"));
+        }
+
         /// <summary>An interface of this machine that has an IPv4 address, loopback left out.</summary>
         public static readonly NetworkInterface Adapter = NetworkInterface.GetAllNetworkInterfaces().First(n =>
             n.NetworkInterfaceType != NetworkInterfaceType.Loopback
@@ -41,9 +48,9 @@ namespace UtilityTools.Tests
             return folder;
         }
 
-        public static string Network(string ssid, string authentication, string cipher, string key)
+        public static string Network(string ssid, string authentication, string cipher, string key, string signal = "80", string rssi = "-52")
         {
-            return string.Join("\t", "network", ssid, authentication, cipher, "00:11:22:33:44:55", "80", "-52", key);
+            return string.Join("\t", "network", ssid, authentication, cipher, "00:11:22:33:44:55", signal, rssi, key);
         }
     }
 }

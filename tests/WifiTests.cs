@@ -5,6 +5,7 @@ namespace UtilityTools.Tests
 {
     public class WifiTests
     {
+        /// <summary>One network of each security, then a repeated SSID, a hidden one and an open one.</summary>
         private static void WriteEveryKindOfNetwork()
         {
             Host.Write(
