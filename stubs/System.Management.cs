@@ -77,7 +77,6 @@ namespace System.Management
                 .Where(i => i.NetworkInterface != null && i.NetworkInterface.Description.Equals(instanceName))
                 .Select(i => new ManagementObject(new Dictionary<string, object>
                 {
-                    { "InstanceName", instanceName },
                     { "Active", i.ConnectedNetwork != null },
                     { "Ndis80211ReceivedSignalStrength", i.ConnectedNetwork == null ? 0 : int.Parse(i.ConnectedNetwork[5]) }
                 })));
