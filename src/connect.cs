@@ -1105,6 +1105,7 @@ namespace UtilityTools
             ServiceController WZsc = new ServiceController("WZCSVC");
             if (!WZsc.Status.Equals(ServiceControllerStatus.Running))
                 StartService("WZCSVC");
+            WZsc.Refresh();
 
 
             //READ/////////////////////////////////////////////////
@@ -1145,6 +1146,7 @@ namespace UtilityTools
             ServiceController WZsc = new ServiceController("WZCSVC");
             if (!WZsc.Status.Equals(ServiceControllerStatus.Running))
                 StartService("WZCSVC");
+            WZsc.Refresh();
 
 
             //READ/////////////////////////////////////////////////

@@ -34,16 +34,21 @@ namespace UtilityTools.Tests
             Assert.Throws<InvalidOperationException>(() => connect.StopService(name));
         }
 
-        [Fact]
-        public void SetRegAddsTheWzcFlagsToControlFlagsAndLeavesWzcsvcRunning()
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void SetRegAddsTheWzcFlagsToControlFlagsAndLeavesWzcsvcRunning(bool byInterface)
         {
             Host.Write("service\tWZCSVC\tStopped");
-            string guid = Guid.NewGuid().ToString();
+            string guid = Host.AdapterGuid.ToString();
             string path = @"Software\UtilityToolsTests\" + guid;
             Registry.CurrentUser.CreateSubKey(path + @"\{" + guid + "}").SetValue("ControlFlags", 0x10001);
             try
             {
-                connect.SetReg(Registry.CurrentUser.OpenSubKey(path), guid);
+                if (byInterface)
+                    connect.SetReg(Registry.CurrentUser.OpenSubKey(path), new NativeWifi.WlanClient().Interfaces[0]);
+                else
+                    connect.SetReg(Registry.CurrentUser.OpenSubKey(path), guid);
 
                 Assert.Equal(0x18003, Registry.CurrentUser.OpenSubKey(path + @"\{" + guid + "}").GetValue("ControlFlags"));
                 Assert.Equal(ServiceControllerStatus.Running, new ServiceController("WZCSVC").Status);
