@@ -524,8 +524,8 @@ namespace UtilityTools
                 pProcess.StartInfo.FileName = "netsh.exe";
                 // Quotes are stripped from the adapter name so it cannot close the quoted
                 // interface argument early. The adapter name is empty when no interface is
-                // connected.
-                pProcess.StartInfo.Arguments = "wlan show network interface=\"" + adap_str.Replace("\"", "") + "\" mode=bssid";
+                // connected, and then netsh lists the networks of every interface.
+                pProcess.StartInfo.Arguments = "wlan show network " + (adap_str.Length > 0 ? "interface=\"" + adap_str.Replace("\"", "") + "\" " : "") + "mode=bssid";
                 pProcess.StartInfo.UseShellExecute = false;
                 pProcess.StartInfo.CreateNoWindow = true;
                 pProcess.StartInfo.RedirectStandardOutput = true;
@@ -619,16 +619,15 @@ namespace UtilityTools
 
                                 string tmp_idStr = authStr + "   :   " + idStr;
 
-                                // If an entry equal to this one is already in the list, the scan
-                                // stops and returns what it has so far. A network repeated in
-                                // netsh output therefore ends the scan.
+                                // An entry equal to one already in the list is skipped, and the
+                                // scan goes on with the next network.
                                 int m = 0;
                                 for (; m < cnt; ++m)
                                 {
                                     if (sArr[m].Equals(tmp_idStr))
                                     {
-                                        idStr = "";
-                                        return sArr; 
+                                        tmp_idStr = "";
+                                        break;
                                     }
                                 }
                                     
@@ -640,7 +639,7 @@ namespace UtilityTools
 
                                 // cnt stops at scanNum - 1, so once the array is full every later
                                 // network overwrites the last slot. The earlier entries are kept.
-                                if (cnt < scanNum - 1)
+                                if (tmp_idStr.Length > 0 && cnt < scanNum - 1)
                                 {
                                     cnt++;
                                 }

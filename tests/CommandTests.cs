@@ -15,19 +15,22 @@ namespace UtilityTools.Tests
                 Host.Network("Mixed", "WPA_PSK", "CCMP", "mixed-key", "47"),
                 Host.Network("Legacy", "RSNA_PSK", "TKIP", "legacy-key", "52"),
                 Host.Network("Wep", "IEEE80211_Open", "WEP", "12345", "64"),
+                Host.Network("Home", "RSNA_PSK", "CCMP", "wpa2-key", "80"),
                 Host.Network("Cafe", "IEEE80211_Open", "None", "", "99"));
             connect.ssidConnect("Home", "WPA2", "wpa2-key");
         }
 
         [Fact]
-        public void WirelessScanVistaGivesTheEntriesOfWirelessScanOnceConnected()
+        public void WirelessScanVistaGivesTheEntriesOfWirelessScanConnectedOrNot()
         {
             WriteOneNetworkOfEachSecurityAndConnect();
-
             string[] vista = connect.WirelessScanVista(8);
 
             Assert.Equal(6, connect.getWlanNum(vista));
             Assert.Equal(connect.WirelessScan(8), vista);
+
+            Host.Write(Host.Network("Home", "RSNA_PSK", "CCMP", "wpa2-key"), Host.Network("Cafe", "IEEE80211_Open", "None", ""));
+            Assert.Equal(new[] { "WPA2   :   Home", "None   :   Cafe", "" }, connect.WirelessScanVista(3));
         }
 
         [Fact]
