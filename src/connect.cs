@@ -728,7 +728,7 @@ namespace UtilityTools
         }
         private static string GetStringForSSID(Wlan.Dot11Ssid ssid)
         {
-            return Encoding.ASCII.GetString(ssid.SSID, 0, (int)ssid.SSIDLength);
+            return Encoding.UTF8.GetString(ssid.SSID, 0, (int)ssid.SSIDLength);
         }
 
         /// <summary>
@@ -1078,9 +1078,8 @@ namespace UtilityTools
 
         }
         /// <summary>
-        /// Turns each character into its byte in hex without padding, for example "AB" gives
-        /// "4142". A character below 0x10 yields one digit, and one above 0xFF makes Convert.ToByte
-        /// throw. Only arr[0] is ever used as scratch space.
+        /// Turns each byte of the name in UTF-8 into two hex digits, for example "AB" gives
+        /// "4142" and "\t" gives "09".
         /// </summary>
         public static string GetMacStr(string profileName)
         {
@@ -1088,12 +1087,11 @@ namespace UtilityTools
             string macStr = "";
             int i = 0;
             char[] chArr = new char[profileName.Length];
-            Byte[] arr = new Byte[profileName.Length];
+            Byte[] arr = Encoding.UTF8.GetBytes(profileName);
             chArr = profileName.ToCharArray();
-            for (i = 0; i < profileName.Length; ++i)
+            for (i = 0; i < arr.Length; ++i)
             {
-                arr[0] = Convert.ToByte(chArr[i]);
-                macStr += arr[0].ToString("X");
+                macStr += arr[i].ToString("X2");
 
             }
             return macStr;

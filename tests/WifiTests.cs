@@ -121,6 +121,19 @@ namespace UtilityTools.Tests
         }
 
         [Fact]
+        public void BothConnectsConnectToANonAsciiSsid()
+        {
+            string network = Host.Network("Café", "RSNA_PSK", "CCMP", "crème");
+            Host.Write(network);
+            connect.labelConnect(connect.getWiDriveSignal(connect.WirelessScan(2), "Café"), "crème");
+            Assert.Equal("Café", connect.getWifiConnectionSsid());
+
+            Host.Write(network);
+            connect.ssidConnect("Café", "WPA2", "crème");
+            Assert.Equal("Café", connect.getWifiConnectionSsid());
+        }
+
+        [Fact]
         public void StatusCallsReportTheAdapterOnlyOnceConnected()
         {
             WriteEveryKindOfNetwork();
