@@ -396,9 +396,8 @@ namespace UtilityTools
 
 
 
-            // Only major version 6 skips the legacy wireless service. Any other major version,
-            // including later Windows releases, also tries to start WZCSVC.
-            if (!vs.Major.ToString().Equals("6"))
+            // Only versions before major version 6 have the legacy wireless service, WZCSVC.
+            if (vs.Major < 6)
             {
                 WZsc = new ServiceController("WZCSVC");
                 if (!WZsc.Status.Equals(ServiceControllerStatus.Running))
@@ -502,7 +501,7 @@ namespace UtilityTools
 
 
 
-            if (!vs.Major.ToString().Equals("6"))
+            if (vs.Major < 6)
             {
                 MessageBox.Show("This version is for Winodws Vista. Some functions might not work well if continue. ");
                 WZsc = new ServiceController("WZCSVC");
@@ -714,7 +713,7 @@ namespace UtilityTools
                     OperatingSystem os = Environment.OSVersion;
                     Version vs = os.Version;
                 
-                    if (!vs.Major.ToString().Equals("6"))
+                    if (vs.Major < 6)
                     {
                          
                         // Opened read-only here; SetReg reopens the interface subkey with write
