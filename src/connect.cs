@@ -999,8 +999,9 @@ namespace UtilityTools
                                 pProcess.Close();
                                 pProcess.Dispose();
                                 // A gateway line with no ':' makes Split return one part and
-                                // throw, and the catch returns "".
-                                return outStr.Split(pair)[1].Trim();
+                                // throw, and the catch returns "". Only the label's colon splits,
+                                // so an IPv6 gateway stays whole.
+                                return outStr.Split(pair, 2)[1].Trim();
                             }
                             if(outStr.Trim().Length>0)
                                 i++;
