@@ -678,7 +678,7 @@ namespace UtilityTools
 
                     }
                 }
-
+                pProcess.Dispose();
 
             }
             catch
@@ -720,6 +720,7 @@ namespace UtilityTools
                         // access.
                         RegistryKey rkey = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Microsoft\WZCSVC\Parameters\Interfaces\");
                         SetReg(rkey, wlanIface);
+                        rkey.Close();
 
                     }
                 }
@@ -1112,8 +1113,7 @@ namespace UtilityTools
             {
 
                 // ControlFlags is read from the interface's GUID key. If the key or value is
-                // missing, regHex stays 0 and the error is shown. The write below then stores
-                // 0x8002 alone, and a missing key makes OpenSubKey return null there and throw.
+                // missing, the error is shown and nothing is written.
                 regHex = (int)(rkey.OpenSubKey("{" + wlan_guid + "}").GetValue("ControlFlags"));
                 if (!WZsc.Status.Equals(ServiceControllerStatus.Stopped))
                     StopService("WZCSVC");
@@ -1126,6 +1126,7 @@ namespace UtilityTools
             catch (Exception f)
             {
                 MessageBox.Show(f.Message, "ERROR2", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                return;
             }
 
 
@@ -1164,6 +1165,7 @@ namespace UtilityTools
             catch (Exception f)
             {
                 MessageBox.Show(f.Message, "ERROR2", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                return;
             }
 
 
@@ -1360,8 +1362,8 @@ namespace UtilityTools
 
                                 if (idStr.Equals(connectedSSID.Trim()))
                                 {
+                                    pProcess.Dispose();
                                     return sigStr;
-
                                 }
 
                                 if (cnt < scanNum - 1)
@@ -1401,7 +1403,7 @@ namespace UtilityTools
 
                     }
                 }
-
+                pProcess.Dispose();
 
             }
             catch
