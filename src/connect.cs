@@ -1087,9 +1087,7 @@ namespace UtilityTools
 
             string macStr = "";
             int i = 0;
-            char[] chArr = new char[profileName.Length];
             Byte[] arr = Encoding.UTF8.GetBytes(profileName);
-            chArr = profileName.ToCharArray();
             for (i = 0; i < arr.Length; ++i)
             {
                 macStr += arr[i].ToString("X2");
