@@ -1112,7 +1112,8 @@ namespace UtilityTools
 
                 // ControlFlags is read from the interface's GUID key. If the key or value is
                 // missing, the error is shown and nothing is written.
-                regHex = (int)(rkey.OpenSubKey("{" + wlan_guid + "}").GetValue("ControlFlags"));
+                using (RegistryKey ifKey = rkey.OpenSubKey("{" + wlan_guid + "}"))
+                    regHex = (int)(ifKey.GetValue("ControlFlags"));
                 if (!WZsc.Status.Equals(ServiceControllerStatus.Stopped))
                     StopService("WZCSVC");
                 // Sets bits 0x8002 in ControlFlags while keeping the other bits. WZCSVC is stopped
@@ -1131,8 +1132,9 @@ namespace UtilityTools
 
 
             //Write/////////////////////////////
-            rkey.OpenSubKey("{" + wlan_guid + "}", true).SetValue("ControlFlags",
-                regHex);
+            using (RegistryKey ifKey = rkey.OpenSubKey("{" + wlan_guid + "}", true))
+                ifKey.SetValue("ControlFlags",
+                    regHex);
             StartService("WZCSVC");
 
         }
@@ -1153,7 +1155,8 @@ namespace UtilityTools
 
                 // The interface GUID is wrapped in braces to match the subkey names under the
                 // WZCSVC Interfaces key.
-                regHex = (int)(rkey.OpenSubKey("{" + wlanIface.InterfaceGuid + "}").GetValue("ControlFlags"));
+                using (RegistryKey ifKey = rkey.OpenSubKey("{" + wlanIface.InterfaceGuid + "}"))
+                    regHex = (int)(ifKey.GetValue("ControlFlags"));
                 if (!WZsc.Status.Equals(ServiceControllerStatus.Stopped))
                     StopService("WZCSVC");
                 if (!(regHex | 0x00008002).Equals(regHex))
@@ -1170,8 +1173,9 @@ namespace UtilityTools
 
 
             //Write/////////////////////////////
-            rkey.OpenSubKey("{" + wlanIface.InterfaceGuid + "}", true).SetValue("ControlFlags",
-                regHex);
+            using (RegistryKey ifKey = rkey.OpenSubKey("{" + wlanIface.InterfaceGuid + "}", true))
+                ifKey.SetValue("ControlFlags",
+                    regHex);
             StartService("WZCSVC");
 
         }
