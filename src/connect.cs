@@ -539,8 +539,8 @@ namespace UtilityTools
                 string sigStr = "";
                 string authStr = "";
                 string MacStr = "";
-                string authEngish = "";
-                string cipEngish = "";
+                string cipherText = "";
+                string authText = "";
 
                 while (!pProcess.StandardOutput.EndOfStream)
                 {
@@ -573,10 +573,10 @@ namespace UtilityTools
                                     break;
 
                                 case 5:
-                                    cipEngish = sLine.Split(pair)[1].Trim();
+                                    authText = sLine.Split(pair)[1].Trim();
                                     break;
                                 case 6:
-                                    authEngish = sLine.Split(pair)[1].Trim();
+                                    cipherText = sLine.Split(pair)[1].Trim();
                                     break;
 
                                 case 7:
@@ -595,22 +595,20 @@ namespace UtilityTools
                             }
 
 
-                            // At k == 10 one network block is complete. The "authEngish" variable
-                            // holds the cipher line and "cipEngish" holds the authentication line,
-                            // so the mapping tests the cipher first. For example, TKIP with
-                            // "WPA-Personal" gives "WPA", and CCMP with anything else gives
-                            // "WPA2".
+                            // At k == 10 one network block is complete. The mapping tests the
+                            // cipher first. For example, TKIP with "WPA-Personal" gives "WPA", and
+                            // CCMP with anything else gives "WPA2".
                             if (k.Equals(10))
                             {
-                                if (authEngish.Equals("WEP")) authStr = "WEP";
-                                else if (authEngish.Equals("TKIP"))
+                                if (cipherText.Equals("WEP")) authStr = "WEP";
+                                else if (cipherText.Equals("TKIP"))
                                 {
-                                    if (cipEngish.Equals("WPA-Personal")) authStr = "WPA";
+                                    if (authText.Equals("WPA-Personal")) authStr = "WPA";
                                     else authStr = "WPA2.";
                                 }
-                                else if (authEngish.Equals("CCMP"))
+                                else if (cipherText.Equals("CCMP"))
                                 {
-                                    if (cipEngish.Equals("WPA-Personal")) authStr = "WPA.";
+                                    if (authText.Equals("WPA-Personal")) authStr = "WPA.";
                                     else authStr = "WPA2";
                                 }
                                 else
@@ -646,8 +644,8 @@ namespace UtilityTools
                                 idStr = "";
                                 authStr = "";
                                 MacStr = "";
-                                cipEngish = "";
-                                authEngish = "";
+                                authText = "";
+                                cipherText = "";
                                 sigStr = "";
                             }
 
@@ -1299,8 +1297,8 @@ namespace UtilityTools
                 string sigStr = "";
                 string authStr = "";
                 string MacStr = "";
-                string authEngish = "";
-                string cipEngish = "";
+                string cipherText = "";
+                string authText = "";
 
                 while (!pProcess.StandardOutput.EndOfStream)
                 {
@@ -1328,10 +1326,10 @@ namespace UtilityTools
                                     break;
 
                                 case 5:
-                                    cipEngish = sLine.Split(pair)[1].Trim();
+                                    authText = sLine.Split(pair)[1].Trim();
                                     break;
                                 case 6:
-                                    authEngish = sLine.Split(pair)[1].Trim();
+                                    cipherText = sLine.Split(pair)[1].Trim();
                                     break;
 
                                 case 7:
@@ -1348,15 +1346,15 @@ namespace UtilityTools
 
                             if (k.Equals(10))
                             {
-                                if (authEngish.Equals("WEP")) authStr = "WEP";
-                                else if (authEngish.Equals("TKIP"))
+                                if (cipherText.Equals("WEP")) authStr = "WEP";
+                                else if (cipherText.Equals("TKIP"))
                                 {
-                                    if (cipEngish.Equals("WPA-Personal")) authStr = "WPA";
+                                    if (authText.Equals("WPA-Personal")) authStr = "WPA";
                                     else authStr = "WPA2.";
                                 }
-                                else if (authEngish.Equals("CCMP"))
+                                else if (cipherText.Equals("CCMP"))
                                 {
-                                    if (cipEngish.Equals("WPA-Personal")) authStr = "WPA.";
+                                    if (authText.Equals("WPA-Personal")) authStr = "WPA.";
                                     else authStr = "WPA2";
                                 }
                                 else
@@ -1376,8 +1374,8 @@ namespace UtilityTools
                                 idStr = "";
                                 authStr = "";
                                 MacStr = "";
-                                cipEngish = "";
-                                authEngish = "";
+                                authText = "";
+                                cipherText = "";
                                 sigStr = "";
                             }
 
