@@ -25,10 +25,10 @@ namespace UtilityTools
         /// <summary>
         /// Builds a WLAN profile XML for the netsh/WlanSetProfile schema. connType must be one of
         /// "WPA", "WPA.", "WPA2", "WPA2.", "WEP", "WEP." or "None". Any other value returns "",
-        /// which SetProfile will reject. mac is written as the SSID &lt;hex&gt; element, so it is
-        /// expected to be the SSID bytes in hex (see GetMacStr).
+        /// which SetProfile will reject. ssidHex, the SSID bytes in hex (see GetMacStr), is written as
+        /// the SSID &lt;hex&gt; element.
         /// </summary>
-        private static string GenerateProfileXML(string ssid, string mac, string key, string connType)
+        private static string GenerateProfileXML(string ssid, string ssidHex, string key, string connType)
         {
             string strProfile = "";
             string _auth = "";
@@ -68,13 +68,13 @@ namespace UtilityTools
                             </MSM>
                         </WLANProfile>";
 
-                    strProfile = string.Format(xmlWpaPsk, ssid, mac, key, _cipher, _auth);
+                    strProfile = string.Format(xmlWpaPsk, ssid, ssidHex, key, _cipher, _auth);
                     break;
 
                 case "WPA.":
                     _auth = "WPAPSK";
                     _cipher = "AES";
-                    string xmlWpaPsk_=
+                    string xmlWpaPskAes=
                       @"<?xml version=""1.0""?>
                         <WLANProfile xmlns=""http://www.microsoft.com/networking/WLAN/profile/v1"">
                             <name>{0}</name>
@@ -101,7 +101,7 @@ namespace UtilityTools
                             </MSM>
                         </WLANProfile>";
 
-                    strProfile = string.Format(xmlWpaPsk_, ssid, mac, key, _cipher, _auth);
+                    strProfile = string.Format(xmlWpaPskAes, ssid, ssidHex, key, _cipher, _auth);
                     break;
 
                 case "WPA2":
@@ -134,12 +134,12 @@ namespace UtilityTools
                             </MSM>
                         </WLANProfile>";
 
-                    strProfile = string.Format(xmlWpa2Psk, ssid, mac, key, _cipher, _auth);
+                    strProfile = string.Format(xmlWpa2Psk, ssid, ssidHex, key, _cipher, _auth);
                     break;
                 case "WPA2.":
                     _auth = "WPA2PSK";
                     _cipher = "TKIP";
-                    string xmlWpa2Psk_ =
+                    string xmlWpa2PskTkip =
                       @"<?xml version=""1.0""?>
                         <WLANProfile xmlns=""http://www.microsoft.com/networking/WLAN/profile/v1"">
                             <name>{0}</name>
@@ -166,13 +166,13 @@ namespace UtilityTools
                             </MSM>
                         </WLANProfile>";
 
-                    strProfile = string.Format(xmlWpa2Psk_, ssid, mac, key, _cipher, _auth);
+                    strProfile = string.Format(xmlWpa2PskTkip, ssid, ssidHex, key, _cipher, _auth);
                     break;
 
                 case "WEP":
                     _auth = "open";
                     _cipher = "WEP";
-                    string xmlOpen =
+                    string xmlWepOpen =
                       @"<?xml version=""1.0""?>
                         <WLANProfile xmlns=""http://www.microsoft.com/networking/WLAN/profile/v1"">
                             <name>{0}</name>
@@ -202,13 +202,13 @@ namespace UtilityTools
 
                     // The WEP templates put the auth mode in slot {3} and hard-code the encryption
                     // as WEP, so _cipher is not used in these two cases.
-                    strProfile = string.Format(xmlOpen, ssid, mac, key, _auth);
+                    strProfile = string.Format(xmlWepOpen, ssid, ssidHex, key, _auth);
                     break;
 
                 case "WEP.":
                     _auth = "shared";
                     _cipher = "WEP";
-                    string xmlOpen_ =
+                    string xmlWepShared =
                       @"<?xml version=""1.0""?>
                         <WLANProfile xmlns=""http://www.microsoft.com/networking/WLAN/profile/v1"">
                             <name>{0}</name>
@@ -236,7 +236,7 @@ namespace UtilityTools
                             </MSM>
                         </WLANProfile>";
 
-                    strProfile = string.Format(xmlOpen_, ssid, mac, key, _auth);
+                    strProfile = string.Format(xmlWepShared, ssid, ssidHex, key, _auth);
                     break;
                 case "None":
                     _auth = "open";
@@ -263,7 +263,7 @@ namespace UtilityTools
                             </MSM>
                         </WLANProfile>";
 
-                    strProfile = string.Format(xmlNone, ssid, mac, key, _cipher, _auth);
+                    strProfile = string.Format(xmlNone, ssid, ssidHex, key, _cipher, _auth);
                     break;
                 default:
                     _auth = "open";
@@ -795,8 +795,8 @@ namespace UtilityTools
                     string encStr = ssid_str.Split(pair)[0].Trim();
 
 
-                    string macStr = GetMacStr(id_s);
-                    string strProfile = GenerateProfileXML(id_s, macStr, key, encStr);
+                    string ssidHex = GetMacStr(id_s);
+                    string strProfile = GenerateProfileXML(id_s, ssidHex, key, encStr);
                     // The profile is stored for all users and overwrites any profile with the same
                     // name. It has to exist before Connect, which refers to it by the SSID as the
                     // profile name.
@@ -823,8 +823,8 @@ namespace UtilityTools
                         char[] pair = { ':', '\t' };
 
 
-                        string macStr = GetMacStr(ssid);
-                        string strProfile = GenerateProfileXML(ssid, macStr, key, connType);
+                        string ssidHex = GetMacStr(ssid);
+                        string strProfile = GenerateProfileXML(ssid, ssidHex, key, connType);
                         wlanIface.SetProfile(Wlan.WlanProfileFlags.AllUser, strProfile, true);
                         wlanIface.Connect(Wlan.WlanConnectionMode.Profile, Wlan.Dot11BssType.Any, ssid);
                         break;
@@ -1083,15 +1083,15 @@ namespace UtilityTools
         public static string GetMacStr(string profileName)
         {
 
-            string macStr = "";
+            string ssidHex = "";
             int i = 0;
             Byte[] arr = Encoding.UTF8.GetBytes(profileName);
             for (i = 0; i < arr.Length; ++i)
             {
-                macStr += arr[i].ToString("X2");
+                ssidHex += arr[i].ToString("X2");
 
             }
-            return macStr;
+            return ssidHex;
         }
 
         public static void SetReg(RegistryKey rkey, string wlan_guid)
