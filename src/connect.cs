@@ -284,15 +284,14 @@ namespace UtilityTools
                 sArr[i] = "";
 
             UPNPLib.UPnPDeviceFinderClass findClass = new UPnPDeviceFinderClass();
-            UPNPLib.UPnPDevices deviceList = new UPnPDevicesClass();
             // The second argument 0 asks for a synchronous search, which blocks until the UPnP
             // search finishes.
-            deviceList = findClass.FindByType("urn:schemas-upnp-org:device:Basic:1",0);
+            UPNPLib.UPnPDevices deviceList = findClass.FindByType("urn:schemas-upnp-org:device:Basic:1",0);
 
             i = 0;
-            foreach (UPNPLib.IUPnPDevice devices in deviceList)
+            foreach (UPNPLib.IUPnPDevice device in deviceList)
             {
-                sArr[i] = devices.FriendlyName.ToString() + " ,   " + devices.PresentationURL.ToString();
+                sArr[i] = device.FriendlyName.ToString() + " ,   " + device.PresentationURL.ToString();
                 if (i < scanNum-1)
                     i++;
             }
@@ -311,8 +310,7 @@ namespace UtilityTools
                 sArr[i] = "";
 
             UPNPLib.UPnPDeviceFinderClass findClass = new UPnPDeviceFinderClass();
-            UPNPLib.UPnPDevices deviceList = new UPnPDevicesClass();
-            deviceList = findClass.FindByType("urn:schemas-upnp-org:device:Basic:1", 0);
+            UPNPLib.UPnPDevices deviceList = findClass.FindByType("urn:schemas-upnp-org:device:Basic:1", 0);
 
             // The result is sized to the number of devices found, while the index is clamped to
             // scanNum - 1. When scanNum is smaller than the device count, the tail entries stay
@@ -326,12 +324,12 @@ namespace UtilityTools
             }
 
             i = 0;
-            foreach (UPNPLib.IUPnPDevice devices in deviceList)
+            foreach (UPNPLib.IUPnPDevice device in deviceList)
             {
-                sArr[i] = devices.FriendlyName.ToString() + " ,   " + devices.PresentationURL.ToString();
-                upnpDeviceArr[i].ip = devices.PresentationURL;
-                upnpDeviceArr[i].name = devices.FriendlyName;
-                upnpDeviceArr[i].uuid = devices.UniqueDeviceName;
+                sArr[i] = device.FriendlyName.ToString() + " ,   " + device.PresentationURL.ToString();
+                upnpDeviceArr[i].ip = device.PresentationURL;
+                upnpDeviceArr[i].name = device.FriendlyName;
+                upnpDeviceArr[i].uuid = device.UniqueDeviceName;
                 if (i < scanNum - 1)
                     i++;
             }
@@ -346,15 +344,13 @@ namespace UtilityTools
 
            
             UPNPLib.UPnPDeviceFinderClass findClass = new UPnPDeviceFinderClass();
-            UPNPLib.UPnPDevice deviceList = new UPnPDeviceClass();
             // FindByUDN yields null when no device matches. The resulting exception inside the try
             // is turned into "".
-            deviceList = findClass.FindByUDN(uuid);
+            UPNPLib.UPnPDevice device = findClass.FindByUDN(uuid);
             try
             {
               
-                string sArr = deviceList.FriendlyName.ToString() + " ,   " + deviceList.PresentationURL.ToString();
-                return sArr;
+                return device.FriendlyName.ToString() + " ,   " + device.PresentationURL.ToString();
             }
             catch {
                 return "";
@@ -371,13 +367,12 @@ namespace UtilityTools
                 sArr[i] = "";
 
             UPNPLib.UPnPDeviceFinderClass findClass = new UPnPDeviceFinderClass();
-            UPNPLib.UPnPDevices deviceList = new UPnPDevicesClass();
-            deviceList = findClass.FindByType(upnpType, 0);
+            UPNPLib.UPnPDevices deviceList = findClass.FindByType(upnpType, 0);
 
             i = 0;
-            foreach (UPNPLib.IUPnPDevice devices in deviceList)
+            foreach (UPNPLib.IUPnPDevice device in deviceList)
             {
-                sArr[i] = devices.FriendlyName.ToString() + " ,   " + devices.PresentationURL.ToString();
+                sArr[i] = device.FriendlyName.ToString() + " ,   " + device.PresentationURL.ToString();
                 if (i < scanNum - 1)
                     i++;
             }
