@@ -815,9 +815,6 @@ namespace UtilityTools
                     {
                         networks = wlanIface.GetAvailableNetworkList(0);
 
-                        char[] pair = { ':', '\t' };
-
-
                         string ssidHex = GetMacStr(ssid);
                         string strProfile = GenerateProfileXML(ssid, ssidHex, key, connType);
                         wlanIface.SetProfile(Wlan.WlanProfileFlags.AllUser, strProfile, true);
@@ -866,7 +863,7 @@ namespace UtilityTools
 
                         // Reports the state of the first interface that is not NotReady. When it
                         // is not connected, CurrentConnection throws and the method returns "".
-                        return wlanIface.CurrentConnection.isState.ToString(); ;
+                        return wlanIface.CurrentConnection.isState.ToString();
                     }
                 }
 
@@ -1099,7 +1096,6 @@ namespace UtilityTools
 
             //READ/////////////////////////////////////////////////
             int regHex = 0;
-            regHex = 0;
             try
             {
 
@@ -1142,7 +1138,6 @@ namespace UtilityTools
 
             //READ/////////////////////////////////////////////////
             int regHex = 0;
-            regHex = 0;
             try
             {
 
@@ -1264,12 +1259,6 @@ namespace UtilityTools
         /// </summary>
         public static string GetWIFISignalStrength_Vista(string wlanInterfaceName,string connectedSSID)
         {
-            int i = 0;
-            int scanNum = 100;
-            string[] sArr = new string[scanNum];
-            for (i = 0; i < scanNum; ++i)
-                sArr[i] = "";
-
             try
             {
 
@@ -1285,12 +1274,10 @@ namespace UtilityTools
 
 
                 char[] pair = { ':' };
-                int k,
-                    cnt = 0;
+                int k;
 
                 string idStr = "";
                 string sigStr = "";
-                string authStr = "";
                 string MacStr = "";
                 string cipherText = "";
                 string authText = "";
@@ -1341,33 +1328,13 @@ namespace UtilityTools
 
                             if (k.Equals(10))
                             {
-                                if (cipherText.Equals("WEP")) authStr = "WEP";
-                                else if (cipherText.Equals("TKIP"))
-                                {
-                                    if (authText.Equals("WPA-Personal")) authStr = "WPA";
-                                    else authStr = "WPA2.";
-                                }
-                                else if (cipherText.Equals("CCMP"))
-                                {
-                                    if (authText.Equals("WPA-Personal")) authStr = "WPA.";
-                                    else authStr = "WPA2";
-                                }
-                                else
-                                    authStr = "None";
-
                                 if (idStr.Equals(connectedSSID.Trim()))
                                 {
                                     pProcess.Dispose();
                                     return sigStr;
                                 }
 
-                                if (cnt < scanNum - 1)
-                                {
-                                    cnt++;
-                                }
-
                                 idStr = "";
-                                authStr = "";
                                 MacStr = "";
                                 authText = "";
                                 cipherText = "";
