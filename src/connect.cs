@@ -627,13 +627,15 @@ namespace UtilityTools
 
 
                                 if (tmp_idStr.Length > 0)
+                                {
                                     sArr[cnt] = tmp_idStr;
 
-                                // cnt stops at scanNum - 1, so once the array is full every later
-                                // network overwrites the last slot. The earlier entries are kept.
-                                if (tmp_idStr.Length > 0 && cnt < scanNum - 1)
-                                {
-                                    cnt++;
+                                    // cnt stops at scanNum - 1, so once the array is full every later
+                                    // network overwrites the last slot. The earlier entries are kept.
+                                    if (cnt < scanNum - 1)
+                                    {
+                                        cnt++;
+                                    }
                                 }
 
                                 idStr = "";
